@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class androidEscapeBase : MonoBehaviour {
+    /// <summary>
+    /// Shared focus stack: the newest enabled entry handles Escape; being static, it outlives scene
+    /// loads.
+    /// </summary>
+    public static List<GameObject> ar_focus = new List<GameObject>();
+
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class androidEscapeBt : androidEscapeBase {
+
+    public Button bt_target;
+    private void OnEnable()
+    {
+        // Added on enable and removed on disable, so while Update runs this list holds this
+        // object.
+        ar_focus.Add(this.gameObject);
+    }
+
+    private void OnDisable()
+    {
+        ar_focus.Remove(this.gameObject);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            // Only the entry on top reacts, clicking bt_target as if pressed.
+            if (ar_focus[ar_focus.Count - 1] == this.gameObject)
+            {
+                bt_target.onClick.Invoke();
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class skinInfo : MonoBehaviour
+{
+  void Start()
+  {
+
+  }
+
+  void Update ()
+  {
+  }
+}

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class skin_manager_back : MonoBehaviour {
+
+  public static skin_manager_back instance;
+  public List<GameObject> ar_skin = new List<GameObject>();
+
+  void Awake()
+  {
+    instance = GetComponent<skin_manager_back>();
+    load();
+  }
+
+  // Use this for initialization
+  void Start () {
+
+  }
+
+  private void load()
+  {
+    for (int n = 0;; n++)
+    {
+      List<GameObject> ar = new List<GameObject>();
+
+      string str = "skin/" + n.ToString();
+      Object ob = Resources.Load(str, typeof(GameObject));
+      GameObject gbj = ob as GameObject;
+      if (gbj != null)
+      {
+        ar_skin.Add(gbj);
+      }
+      else
+      {
+        break;
+      }
+    }
+  }
+
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class ui_pointerState : MonoBehaviour {
+
+    /// <summary>
+    /// True if any current touch is over a UI object; with no touches, as with mouse input, it is
+    /// false.
+    /// </summary>
+    public static bool isPointerOnUI{
+        get
+        {
+            bool bl = false;
+            foreach (Touch touch in Input.touches)
+            {
+                int id = touch.fingerId;
+                if (EventSystem.current.IsPointerOverGameObject(id))
+                {
+                    bl = true;
+                }
+            }
+            return bl;
+        }
+    }
+}
