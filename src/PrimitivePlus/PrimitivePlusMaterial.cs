@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace PrimitivePlus
+{
+    // Marker component added to every created primitive.
+    public class PrimitivePlusMaterial : MonoBehaviour
+    {
+    }
+}

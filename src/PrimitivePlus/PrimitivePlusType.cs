@@ -1,0 +1,9 @@
+namespace PrimitivePlus
+{
+    public enum PrimitivePlusType
+    {
+        Cube,
+        Sphere,
+        Heart
+    }
+}
