@@ -67,11 +67,12 @@ public class pop_message : MonoBehaviour {
     IEnumerator co_OnClick(int n)
     {
         // The popup is hidden before waiting for the end of the frame.
+        OnButtonEvent onButton = OnButton;
         close();
         yield return new WaitForEndOfFrame();
-        if (OnButton != null)
+        if (onButton != null)
         {
-            OnButton(n);
+            onButton(n);
         }
     }
 }
