@@ -353,15 +353,25 @@ public static class game_scene
     return gbj.transform;
   }
 
-  /// <summary>A piece's first child is its floor, tagged "bottom", on the ground layer.</summary>
-  static GameObject floor(GameObject piece, float length)
+  /// <summary>
+  /// A piece's first child is its floor, tagged "bottom", on the ground layer; its material comes
+  /// from map_cell on the piece, or else from BottomMaterialSwitch.
+  /// </summary>
+  static void floor(GameObject piece, float length, bool cell = false)
   {
     GameObject gbj = child("floor", piece.transform, new Vector3(0f, -0.5f, length / 2), new Vector3(10f, 1f, length));
     gbj.tag = "bottom";
     gbj.layer = groundLayer;
     gbj.AddComponent<BoxCollider>();
-    gbj.AddComponent<MeshRenderer>();
-    return gbj;
+    MeshRenderer renderer = gbj.AddComponent<MeshRenderer>();
+    if (cell)
+    {
+      piece.AddComponent<map_cell>();
+    }
+    else
+    {
+      gbj.AddComponent<BottomMaterialSwitch>().TargetRenderer = renderer;
+    }
   }
 
   static block makeBlock(GameObject gbj, string tag, Transform ef_wave, Transform ef_destroy)
@@ -378,15 +388,10 @@ public static class game_scene
   static GameObject piece(string name, int kind, GameObject blockPrefab, Transform ef_wave, Transform ef_destroy)
   {
     GameObject gbj = EngineHost.NewPrefab(name);
-    GameObject bottom = floor(gbj, 48f);
+    floor(gbj, 48f, kind == 0);
     if (kind == 0)
     {
-      gbj.AddComponent<map_cell>();
       child("column", gbj.transform, new Vector3(0f, -6f, 24f)).AddComponent<column_loader>();
-    }
-    else
-    {
-      bottom.AddComponent<BottomMaterialSwitch>().TargetRenderer = bottom.GetComponent<MeshRenderer>();
     }
     switch (kind)
     {
