@@ -67,10 +67,11 @@ namespace UnityEngine
       }
       if (Time.timeScale > 0)
       {
-        foreach (MonoBehaviour mb in list) if (Live(mb) && mb.started) Call(mb, "FixedUpdate");
+        foreach (MonoBehaviour mb in Running(list)) if (Live(mb)) Call(mb, "FixedUpdate");
         Physics.Step(Time.fixedDeltaTime);
       }
-      foreach (MonoBehaviour mb in list) if (Live(mb) && mb.started) Call(mb, "Update");
+      // A script enabled during the pass waits for the next frame.
+      foreach (MonoBehaviour mb in Running(list)) if (Live(mb)) Call(mb, "Update");
       foreach (Coroutine co in coroutines.ToArray())
       {
         if (co.done) continue;
@@ -101,6 +102,8 @@ namespace UnityEngine
     {
       foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb)) Call(mb, message, arg);
     }
+
+    static MonoBehaviour[] Running(MonoBehaviour[] list) => list.Where(mb => Live(mb) && mb.started).ToArray();
 
     static bool Live(MonoBehaviour mb) => !mb.destroyed && mb.awoken && mb.gameObject.activeInHierarchy;
 
