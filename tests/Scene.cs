@@ -24,6 +24,7 @@ public abstract class Scene : IDisposable
     Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
     Screen.width = 1080;
     Screen.height = 1920;
+    Screen.safeArea = new Rect(0, 0, 1080, 1920);
     Advertising.Reset();
     GameServices.Reset();
     InAppPurchasing.Reset();

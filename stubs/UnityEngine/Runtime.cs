@@ -86,10 +86,9 @@ namespace UnityEngine
 
   public static class Screen
   {
-    static Rect? safe;
     public static int width = 1080;
     public static int height = 1920;
-    public static Rect safeArea { get { return safe ?? new Rect(0, 0, width, height); } set { safe = value; } }
+    public static Rect safeArea = new Rect(0, 0, 1080, 1920);
   }
 
   public static class SystemInfo
