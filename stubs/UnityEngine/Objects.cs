@@ -106,7 +106,6 @@ namespace UnityEngine
     public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
     public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
     public T GetComponent<T>() => gameObject.GetComponent<T>();
-    public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
   }
 
   public class Behaviour : Component { }

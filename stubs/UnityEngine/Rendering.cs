@@ -19,7 +19,6 @@ namespace UnityEngine
   public class Material : Object
   {
     public Shader shader;
-    public Color color;
     public Material(Shader shader) { this.shader = shader; }
   }
 

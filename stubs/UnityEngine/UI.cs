@@ -6,11 +6,7 @@ using System.Linq;
 
 namespace UnityEngine.UI
 {
-  public class Text : Behaviour
-  {
-    public string text = "";
-    public Color color;
-  }
+  public class Text : Behaviour { public string text = ""; }
 
   public class Image : Behaviour
   {
