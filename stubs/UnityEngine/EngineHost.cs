@@ -56,15 +56,18 @@ namespace UnityEngine
       frameCount++;
       Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
       Time.time += Time.deltaTime;
-      MonoBehaviour[] list = behaviours.ToArray();
-      foreach (MonoBehaviour mb in list)
+      // Scripts that a Start creates start in the same pass.
+      for (bool more = true; more;)
       {
-        if (Live(mb) && !mb.started)
+        more = false;
+        foreach (MonoBehaviour mb in behaviours.ToArray())
         {
-          mb.started = true;
+          if (!Live(mb) || mb.started) continue;
+          mb.started = more = true;
           if (Call(mb, "Start") is IEnumerator routine) StartCoroutine(mb, routine);
         }
       }
+      MonoBehaviour[] list = behaviours.ToArray();
       if (Time.timeScale > 0)
       {
         foreach (MonoBehaviour mb in Running(list)) if (Live(mb)) Call(mb, "FixedUpdate");
