@@ -67,14 +67,13 @@ namespace UnityEngine
           if (Call(mb, "Start") is IEnumerator routine) StartCoroutine(mb, routine);
         }
       }
-      MonoBehaviour[] list = behaviours.ToArray();
       if (Time.timeScale > 0)
       {
-        foreach (MonoBehaviour mb in Running(list)) if (Live(mb)) Call(mb, "FixedUpdate");
+        foreach (MonoBehaviour mb in Running()) if (Live(mb)) Call(mb, "FixedUpdate");
         Physics.Step(Time.fixedDeltaTime);
       }
       // A script enabled during the pass waits for the next frame.
-      foreach (MonoBehaviour mb in Running(list)) if (Live(mb)) Call(mb, "Update");
+      foreach (MonoBehaviour mb in Running()) if (Live(mb)) Call(mb, "Update");
       foreach (Coroutine co in coroutines.ToArray())
       {
         if (co.done) continue;
@@ -106,7 +105,7 @@ namespace UnityEngine
       foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb)) Call(mb, message, arg);
     }
 
-    static MonoBehaviour[] Running(MonoBehaviour[] list) => list.Where(mb => Live(mb) && mb.started).ToArray();
+    static MonoBehaviour[] Running() => behaviours.Where(mb => Live(mb) && mb.started).ToArray();
 
     static bool Live(MonoBehaviour mb) => !mb.destroyed && mb.awoken && mb.gameObject.activeInHierarchy;
 
