@@ -320,8 +320,6 @@ public class game : MonoBehaviour
 
     public void reset()
     {
-        st_play = en_play.play;
-        ui_manager.close("game/gameOver");
         timeScore = 0;
         bl_timeRaceCheck = false;
         bl_timeRaceNewScore = false;

@@ -232,7 +232,7 @@ public static class game_scene
     checker.normal.SetActive(false);
     checker.loading.SetActive(false);
     u_over.s_revive = revive.gameObject;
-    u_over.s_restart = button("restart", gameOver.transform, u_game.reset).gameObject;
+    u_over.s_restart = button("restart", gameOver.transform, g_game.setStateMain).gameObject;
     gameOver.SetActive(false);
     gbj_gameUi.SetActive(false);
 

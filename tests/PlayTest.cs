@@ -264,11 +264,17 @@ public class PlayTest : Scene
     Fall(1);
     Assert.False(Open("game/gameOver/revive"));
     Click("game/gameOver/restart");
-    Assert.False(Open("game/gameOver"));
+    Assert.True(Open("main"));
+    Assert.Equal("1", Text("stageBar/tx_currentStage"));
+    Assert.False(Open("game"));
+    Assert.False(Ui("game/gameOver").gameObject.activeSelf);
     Assert.Equal(game.en_play.play, G.st_play);
-    Assert.True(Open("game"));
     Assert.Null(H.saveTrans);
     Assert.Equal(new Vector3(0, 0.5f, 4), Ball);
+    Hold(1);
+    Assert.True(Open("game"));
+    Assert.Equal(game.en_game.game, G.st_game);
+    Assert.False(Open("game/gameOver"));
   }
 
   [Fact]
@@ -278,7 +284,7 @@ public class PlayTest : Scene
     Fall(0);
     Assert.False(Open("game/gameOver/revive"));
     Click("game/gameOver/restart");
-    Hold(1);
+    Run();
     Frames(200);
     Application.internetReachability = NetworkReachability.NotReachable;
     Fall(1);

@@ -76,7 +76,7 @@ namespace UnityEngine
       bool was = activeInHierarchy;
       _activeSelf = value;
       if (!was && activeInHierarchy) EngineHost.Activated(this);
-      else if (was && !value) EngineHost.Deactivated(this);
+      else if (!value) EngineHost.Deactivated(this);
     }
 
     public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
