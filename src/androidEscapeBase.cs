@@ -7,5 +7,10 @@ public class androidEscapeBase : MonoBehaviour {
     /// loads.
     /// </summary>
     public static List<GameObject> ar_focus = new List<GameObject>();
+    /// <summary>
+    /// The frame whose Escape press closed the top entry, so the entry left on top does not take
+    /// the same press.
+    /// </summary>
+    protected static int escapeFrame = -1;
 
 }

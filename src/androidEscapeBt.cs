@@ -20,11 +20,12 @@ public class androidEscapeBt : androidEscapeBase {
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && escapeFrame != Time.frameCount)
         {
             // Only the entry on top reacts, clicking bt_target as if pressed.
             if (ar_focus[ar_focus.Count - 1] == this.gameObject)
             {
+                escapeFrame = Time.frameCount;
                 bt_target.onClick.Invoke();
             }
         }

@@ -19,7 +19,7 @@ public class androidEscapeFunc : androidEscapeBase {
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && escapeFrame != Time.frameCount)
         {
             // Only the entry on top reacts, invoking the configured event.
             if (ar_focus[ar_focus.Count - 1] == this.gameObject)

@@ -21,7 +21,7 @@ public class androidEscapeQuitOpen : androidEscapeBase {
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && escapeFrame != Time.frameCount)
         {
             if (ar_focus[ar_focus.Count - 1] == gbj_quit)
             {

@@ -244,6 +244,13 @@ public class ScreensTest : Scene
     Back();
     Assert.False(Open("main/cars"));
     Assert.False(Open("quit"));
+    Click("main/bt_mode");
+    Click("main/bt_cars");
+    Back();
+    Assert.False(Open("main/cars"));
+    Assert.True(Open("main/mode"));
+    Back();
+    Assert.False(Open("main/mode"));
     Back();
     Assert.True(Open("quit"));
     Back();

@@ -14,6 +14,7 @@ namespace UnityEngine
     public static float fixedDeltaTime = 0.02f;
     public static float timeScale = 1f;
     public static float time { get; internal set; }
+    public static int frameCount => EngineHost.frameCount;
   }
 
   public enum KeyCode { Escape = 27 }
