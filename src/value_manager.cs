@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -50,13 +51,11 @@ public class value_manager : MonoBehaviour
           }break;
           case "f":
           {
-            // float.Parse uses the current culture, so a decimal point may not parse under some
-            // locales.
-            dic_float.Add(code, float.Parse(value));
+            dic_float.Add(code, float.Parse(value, CultureInfo.InvariantCulture));
           }break;
           case "d":
           {
-            dic_decimal.Add(code, decimal.Parse(value));
+            dic_decimal.Add(code, decimal.Parse(value, CultureInfo.InvariantCulture));
           }break;
           case "s":
           {

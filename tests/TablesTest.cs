@@ -1,3 +1,5 @@
+using System.Globalization;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class TablesTest : Scene
@@ -18,6 +20,18 @@ public class TablesTest : Scene
     Assert.Equal(string.Empty, value_manager.getStr("none"));
     Assert.False(value_manager.getBool("none"));
     Assert.Equal(1L, value_manager.getLong("none"));
+
+    CultureInfo culture = CultureInfo.CurrentCulture;
+    CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+    try
+    {
+      SceneManager.LoadScene("game");
+      Assert.Equal(0.3m, value_manager.getDecimal("boostRefill"));
+    }
+    finally
+    {
+      CultureInfo.CurrentCulture = culture;
+    }
   }
 
   [Fact]
