@@ -23,7 +23,7 @@ public class Panel : MonoBehaviour
     /// <summary>
     /// 실제 보여짐에 대한 접근자
     /// </summary>
-    public bool isShow { get { return _isShow; } set { if (value && _isShow != value) { show(); } else { hide(); }_isShow = value;} }
+    public bool isShow { get { return _isShow; } set { if (value) { if (_isShow != value) { show(); } } else { hide(); }_isShow = value;} }
 
 
     public void Awake()
