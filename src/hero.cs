@@ -146,9 +146,7 @@ public class hero : MonoBehaviour
 						cam.instance.shake(2);
 
 						rigid.AddForce(new Vector3(transform.position.x - coll.transform.position.x, 0, transform.position.z - coll.transform.position.z).normalized * 3000f + new Vector3(0, 1000, 0));
-						// Operator precedence makes each axis either +1 or the negative random
-						// value, not a random ± magnitude.
-						rigid.AddTorque(Random.Range(0, 2)==0?1:-1f * Random.Range(5000f, 6500f), Random.Range(0, 2)==0?1:-1f * Random.Range(5000f, 6500f), Random.Range(0, 2)==0?1:-1f * Random.Range(5000f, 6500f));
+						rigid.AddTorque((Random.Range(0, 2)==0?1:-1f) * Random.Range(5000f, 6500f), (Random.Range(0, 2)==0?1:-1f) * Random.Range(5000f, 6500f), (Random.Range(0, 2)==0?1:-1f) * Random.Range(5000f, 6500f));
 						StartCoroutine(homeRunGameOver());
 					}
 					else
@@ -156,7 +154,7 @@ public class hero : MonoBehaviour
 						sound_manager.ar_instance[0].playOneShot("hit2");
 						cam.instance.shake(1.5f);
 						rigid.AddForce(new Vector3(transform.position.x - coll.transform.position.x, 0, transform.position.z - coll.transform.position.z).normalized * 450f + new Vector3(0, 150, 0));
-						rigid.AddTorque(0, Random.Range(0, 2)==0?1:-1f * Random.Range(5000f, 6500f), 0);
+						rigid.AddTorque(0, (Random.Range(0, 2)==0?1:-1f) * Random.Range(5000f, 6500f), 0);
 					}
 					dir_force = transform.forward;
 				}
@@ -458,8 +456,7 @@ public class hero : MonoBehaviour
 		}
 		else
 		{
-			// This assignment does nothing, so stompTimer keeps its value while grounded.
-			stompTimer = stompTimer;
+			stompTimer -= Time.deltaTime;
 			if(stompTimer < 0)
 			{
 				stompTimer = 0;
@@ -492,6 +489,14 @@ public class hero : MonoBehaviour
 					reset(transform.position + new Vector3(0, 2, 0));
 				}
 			}
+			else
+			{
+				noMoveTimer = 0;
+			}
+		}
+		else
+		{
+			noMoveTimer = 0;
 		}
 
 		prevPos = transform.position;
