@@ -39,7 +39,6 @@ public class ads_manager : MonoBehaviour
   void Start ()
   {
     AppLovin.Initialize();
-    // Neither handler is ever unsubscribed.
     Advertising.RewardedAdCompleted += rewardAdmob;
 
     Advertising.InterstitialAdCompleted += screenComplete;
@@ -48,6 +47,12 @@ public class ads_manager : MonoBehaviour
     {
       Advertising.ShowBannerAd(BannerAdPosition.Bottom);
     }
+  }
+
+  void OnDestroy()
+  {
+    Advertising.RewardedAdCompleted -= rewardAdmob;
+    Advertising.InterstitialAdCompleted -= screenComplete;
   }
 
   private void rewardAdmob(RewardedAdNetwork network, AdLocation location)

@@ -25,6 +25,13 @@ public class service_manager : MonoBehaviour {
     GameServices.UserLoginSucceeded += inited_handler;
   }
 
+  void OnDestroy()
+  {
+    InAppPurchasing.RestoreCompleted -= InAppPurchasing_RestoreCompleted;
+    InAppPurchasing.RestoreFailed -= InAppPurchasing_RestoreFailed;
+    GameServices.UserLoginSucceeded -= inited_handler;
+  }
+
   void InAppPurchasing_RestoreCompleted()
   {
     Debug.Log("restore complete");

@@ -176,7 +176,7 @@ namespace UnityEngine
       if (obj == null) return;
       if (obj is Component c && !(obj is Transform))
       {
-        if (c is MonoBehaviour mb) Disable(mb);
+        if (c is MonoBehaviour mb) { Disable(mb); if (mb.awoken) Call(mb, "OnDestroy"); }
         c.destroyed = true;
         c.gameObject.components.Remove(c);
         return;
@@ -191,7 +191,11 @@ namespace UnityEngine
     {
       go.destroyed = true;
       objects.Remove(go);
-      foreach (Component c in go.components) c.destroyed = true;
+      foreach (Component c in go.components)
+      {
+        if (c is MonoBehaviour mb && mb.awoken) Call(mb, "OnDestroy");
+        c.destroyed = true;
+      }
       foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
     }
 
