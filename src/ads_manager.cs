@@ -26,7 +26,7 @@ public class ads_manager : MonoBehaviour
     get
     {
       // A missing key defaults to 1, so ads start enabled.
-      return PlayerPrefs.GetInt("ads",1)==1?true:false;
+      return PlayerPrefs.GetInt("ads",1)==1;
     }
   }
 
@@ -80,15 +80,11 @@ public class ads_manager : MonoBehaviour
 
   public static bool rewardAdsIsReady()
   {
-    bool bl_show = false;
-    bl_show = Advertising.IsRewardedAdReady();
-    return bl_show;
+    return Advertising.IsRewardedAdReady();
   }
   public static bool screenAdsIsReady()
   {
-    bool bl_show = false;
-    bl_show = Advertising.IsInterstitialAdReady();
-    return bl_show;
+    return Advertising.IsInterstitialAdReady();
   }
 
   public static void showReward(rewardType reward)

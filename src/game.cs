@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
 using System.Text;
-using System;
-using UnityEngine.SceneManagement;
 
 using EasyMobile;
 
@@ -126,19 +124,18 @@ public class game : MonoBehaviour
         }
         set
         {
-            string sss = value.ToString("F2");
-            PlayerPrefs.SetString("timeScore"+currentStage.ToString(), sss);
+            PlayerPrefs.SetString("timeScore"+currentStage.ToString(), value.ToString("F2"));
         }
     }
     public bool wasRate
     {
         get
         {
-            return PlayerPrefs.GetInt("wasRate", 0)==1?true:false;
+            return PlayerPrefs.GetInt("wasRate", 0)==1;
         }
         set
         {
-            PlayerPrefs.SetInt("wasRate", value==true?1:0);
+            PlayerPrefs.SetInt("wasRate", value?1:0);
         }
     }
 
@@ -351,7 +348,7 @@ public class game : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first two colour arrays are applied; c3 is read but not used.
+    /// Only the first two colour arrays are applied.
     /// </summary>
     public void setStageColor(int n)
     {
@@ -359,13 +356,10 @@ public class game : MonoBehaviour
         {
             return;
         }
-        Color c = instance.ar_stageColor[n];
-        Color c2 = instance.ar_stageColor2[n];
-        Color c3 = instance.ar_stageColor3[n];
-        cam.instance.camera.backgroundColor = c;
+        cam.instance.camera.backgroundColor = instance.ar_stageColor[n];
         for(int i = 0; i < ar_light.Length; i++)
         {
-            ar_light[i].color = c2;
+            ar_light[i].color = instance.ar_stageColor2[n];
         }
     }
 
@@ -379,11 +373,10 @@ public class game : MonoBehaviour
     /// </summary>
     void OnApplicationPause(bool bl)
     {
-        bool flag = true;
         if(bl == false)
         {
         }
-        else if(bl == flag)
+        else if(bl == true)
         {
             make_pushNotice();
         }
@@ -427,8 +420,7 @@ public class game : MonoBehaviour
 
         // Mandatory properties on iOS
         content.title = localStr.getStr("notice");
-        string s = localStr.getStr("notice0");
-        content.body = s;        
+        content.body = localStr.getStr("notice0");
 
         content.categoryId = "notice";
 

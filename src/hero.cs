@@ -627,8 +627,7 @@ public class hero : MonoBehaviour
 		{
 			Destroy(box_skin.GetChild(i).gameObject);
 		}
-		string s = skin_manager.ar_skin[n]["code"].ToString();
-		GameObject preSkin = Resources.Load("skin/"+s, typeof(GameObject)) as GameObject;
+		GameObject preSkin = Resources.Load("skin/"+skin_manager.ar_skin[n]["code"].ToString(), typeof(GameObject)) as GameObject;
 		GameObject skin = Instantiate(preSkin, box_skin);
 		currentSkin = skin.GetComponent<skin>();
 		ef_tail = currentSkin.ef_tail;

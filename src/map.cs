@@ -64,7 +64,7 @@ public class map : MonoBehaviour
       // hero.
       while (hero.instance.transform.position.z >= tz - 300f)
       {
-        Transform tr = Pooly.Spawn(clearMap, new Vector3(0f, ty, tz), Quaternion.identity, box_deco);
+        Pooly.Spawn(clearMap, new Vector3(0f, ty, tz), Quaternion.identity, box_deco);
         tz += mapGap;
       }
     }
@@ -122,8 +122,7 @@ public class map : MonoBehaviour
       {
 
         string str = "map/" + n.ToString() + "." + a.ToString();
-        Object ob = Resources.Load(str, typeof(GameObject));
-        GameObject gbj = ob as GameObject;
+        GameObject gbj = Resources.Load(str, typeof(GameObject)) as GameObject;
         if (gbj != null)
         {
           ar.Add(gbj);
@@ -202,7 +201,7 @@ public class map : MonoBehaviour
     goalZ = tz + 30f;
     for (int n = 0; n < 15; n++)
     {
-      Transform tr = Pooly.Spawn(clearMap, new Vector3(0f, ty, tz), Quaternion.identity, box_deco);
+      Pooly.Spawn(clearMap, new Vector3(0f, ty, tz), Quaternion.identity, box_deco);
       tz += mapGap;
     }
     for (int n = 0; n < 30; n++)

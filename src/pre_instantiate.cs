@@ -10,11 +10,11 @@ public class pre_instantiate : MonoBehaviour {
     {
         if (parent != null)
         {
-            GameObject gbj = Instantiate(pre, transform.position, pre.transform.rotation, parent) as GameObject;
+            Instantiate(pre, transform.position, pre.transform.rotation, parent);
         }
         else
         {
-            GameObject gbj = Instantiate(pre, transform.position, pre.transform.rotation, transform.parent) as GameObject;
+            Instantiate(pre, transform.position, pre.transform.rotation, transform.parent);
         }
     }
 }

@@ -42,10 +42,9 @@ public class resolution_manager : MonoBehaviour {
 
     void check()
     {
-        float _width = (float)Screen.width;
-        float _height = (float)Screen.height;
+        float _width = Screen.width;
+        float _height = Screen.height;
         float widthRatio = _width / _height;
-        float heightRatio = _height / _width;
 
         if (restrictWith && widthRatio < minWidthRatio)
         {
@@ -55,13 +54,9 @@ public class resolution_manager : MonoBehaviour {
 
             for (int i=0; i < cam_fov.Length; i++)
             {
-                float fovRatio2 = fovRatio;
                 // cam_fov_ratio needs an entry per cam_fov; ratio 1 keeps 1.175, so FOV 60 becomes
                 // 70.5.
-                fovRatio2 = getFloatMutiplyToOne(fovRatio2, cam_fov_ratio[i]);
-
-                float gFloat = cam_zoomOutSValue[i] * fovRatio2;
-                cam_fov[i].fieldOfView = gFloat;
+                cam_fov[i].fieldOfView = cam_zoomOutSValue[i] * getFloatMutiplyToOne(fovRatio, cam_fov_ratio[i]);
             }
             for(int i = 0; i < cam_safeArea.Length; i++)
             {
@@ -88,7 +83,6 @@ public class resolution_manager : MonoBehaviour {
     /// </summary>
     public float getFloatMutiplyToOne(float f, float r)
     {
-        float g = (f - 1) * r + 1;
-        return g;
+        return (f - 1) * r + 1;
     }
 }

@@ -35,13 +35,13 @@ public class service_manager : MonoBehaviour {
   void InAppPurchasing_RestoreCompleted()
   {
     Debug.Log("restore complete");
-    var alert = NativeUI.Alert("Success", "Restore Success");
+    NativeUI.Alert("Success", "Restore Success");
   }
 
   void InAppPurchasing_RestoreFailed()
   {
     Debug.Log("restore fail");
-    var alert = NativeUI.Alert("Fail", "Restore Fail");
+    NativeUI.Alert("Fail", "Restore Fail");
   }
 
   /// <summary>
@@ -94,7 +94,7 @@ public class service_manager : MonoBehaviour {
     }
     // Sends the time as whole milliseconds. For example, 12.345 seconds becomes 12345.
     long l_timeScore = (long)(game.instance.timeScore * 1000f);
-    GameServices.ReportScore((long)l_timeScore, getLeaderBoardCode(n), null);
+    GameServices.ReportScore(l_timeScore, getLeaderBoardCode(n), null);
   }
 
   public void reportScore_clear()
@@ -105,7 +105,7 @@ public class service_manager : MonoBehaviour {
     }
     // Reports bestStage minus one, so that bestStage stands for the next stage not yet cleared.
     long l_stage = (long)game.instance.bestStage - 1;
-    GameServices.ReportScore((long)l_stage, "clear", null);
+    GameServices.ReportScore(l_stage, "clear", null);
   }
 
   private void cb_reportScore(bool bl)

@@ -144,9 +144,7 @@ public class skin_manager : MonoBehaviour
   {
     get
     {
-      System.TimeSpan nowTime = System.DateTime.Now - lastSkinTime;
-      System.TimeSpan resetTime = getSkinDuration - nowTime;
-      return resetTime;
+      return getSkinDuration - (System.DateTime.Now - lastSkinTime);
     }
   }
 }

@@ -21,11 +21,8 @@ public class skin_manager_back : MonoBehaviour {
   {
     for (int n = 0;; n++)
     {
-      List<GameObject> ar = new List<GameObject>();
-
       string str = "skin/" + n.ToString();
-      Object ob = Resources.Load(str, typeof(GameObject));
-      GameObject gbj = ob as GameObject;
+      GameObject gbj = Resources.Load(str, typeof(GameObject)) as GameObject;
       if (gbj != null)
       {
         ar_skin.Add(gbj);

@@ -28,7 +28,7 @@ public class sound_manager : MonoBehaviour
   {
     get
     {
-      return PlayerPrefs.GetInt("option_sound", 1) == 1 ? true : false;
+      return PlayerPrefs.GetInt("option_sound", 1) == 1;
     }
     set
     {

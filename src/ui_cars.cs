@@ -77,7 +77,7 @@ public class ui_cars : MonoBehaviour {
         for (int i=0; i< skin_manager.ar_skin.Count; i++)
         {
             //ui
-            GameObject gbj_g = Instantiate(pre_skinList, trans) as GameObject;
+            GameObject gbj_g = Instantiate(pre_skinList, trans);
             skinList g_skinList = gbj_g.GetComponent<skinList>();
 
             g_skinList.setup(i);

@@ -21,7 +21,7 @@ public class ui_mode : MonoBehaviour {
         {
             if ((i + 1) % 10 == 0)
             {
-                GameObject gbj = Instantiate(pre_bt_stage, box_bt_stage) as GameObject;
+                GameObject gbj = Instantiate(pre_bt_stage, box_bt_stage);
                 bt_mode_rankGame bt = gbj.GetComponent<bt_mode_rankGame>();
                 bt.n = i + 1;
                 ar_bt_stage.Add(bt);

@@ -13,8 +13,7 @@ public class ui_pointerState : MonoBehaviour {
             bool bl = false;
             foreach (Touch touch in Input.touches)
             {
-                int id = touch.fingerId;
-                if (EventSystem.current.IsPointerOverGameObject(id))
+                if (EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                 {
                     bl = true;
                 }

@@ -64,7 +64,7 @@ public class value_manager : MonoBehaviour
           case "b":
           {
             // Only "1" is true. Any other text is false.
-            dic_bool.Add(code, value=="1" ? true : false);
+            dic_bool.Add(code, value=="1");
           }break;
           case "l":
           {
