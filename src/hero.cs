@@ -628,8 +628,8 @@ public class hero : MonoBehaviour
 			Destroy(box_skin.GetChild(i).gameObject);
 		}
 		GameObject preSkin = Resources.Load("skin/"+skin_manager.ar_skin[n]["code"].ToString(), typeof(GameObject)) as GameObject;
-		GameObject skin = Instantiate(preSkin, box_skin);
-		currentSkin = skin.GetComponent<skin>();
+		GameObject gbj_skin = Instantiate(preSkin, box_skin);
+		currentSkin = gbj_skin.GetComponent<skin>();
 		ef_tail = currentSkin.ef_tail;
 		if(ef_tail != null)
 		{

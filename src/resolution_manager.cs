@@ -50,21 +50,21 @@ public class resolution_manager : MonoBehaviour {
         {
             // E.g. 1080x2340: width ratio 0.4615, 0.5625 / 0.4615 = 1.219, damped by 0.8 to 1.175.
             fovRatio = (minWidthRatio / widthRatio);
-            fovRatio = getFloatMutiplyToOne(fovRatio,0.8f);
+            fovRatio = getFloatMultiplyToOne(fovRatio,0.8f);
 
             for (int i=0; i < cam_fov.Length; i++)
             {
                 // cam_fov_ratio needs an entry per cam_fov; ratio 1 keeps 1.175, so FOV 60 becomes
                 // 70.5.
-                cam_fov[i].fieldOfView = cam_zoomOutSValue[i] * getFloatMutiplyToOne(fovRatio, cam_fov_ratio[i]);
+                cam_fov[i].fieldOfView = cam_zoomOutSValue[i] * getFloatMultiplyToOne(fovRatio, cam_fov_ratio[i]);
             }
             for(int i = 0; i < cam_safeArea.Length; i++)
             {
-                float safeGetRate = Screen.safeArea.height / Screen.height;
+                float safeAreaRate = Screen.safeArea.height / Screen.height;
 
                 // Centred viewport of safe-area height: safe height 2200 of 2340 gives rate 0.940
                 // and y 0.030.
-                cam_safeArea[i].rect = new Rect(0, (1 - safeGetRate)/2, 1, safeGetRate);
+                cam_safeArea[i].rect = new Rect(0, (1 - safeAreaRate)/2, 1, safeAreaRate);
             }
         }
         else
@@ -81,7 +81,7 @@ public class resolution_manager : MonoBehaviour {
     /// <summary>
     /// Scales only the part above 1 by r: f 1.5 and r 0.5 give 1.25.
     /// </summary>
-    public float getFloatMutiplyToOne(float f, float r)
+    public float getFloatMultiplyToOne(float f, float r)
     {
         return (f - 1) * r + 1;
     }

@@ -13,7 +13,7 @@ public class skin_manager : MonoBehaviour
   public static Dictionary<string, Dictionary<string, object>> dic_skin;
   public static List<string> ar_lockItem;
 
-  System.TimeSpan getSkinDuration = new System.TimeSpan(24, 0, 0);
+  System.TimeSpan timeSkinDuration = new System.TimeSpan(24, 0, 0);
   [HideInInspector]
   public int timeSkinNum = -1;
 
@@ -144,7 +144,7 @@ public class skin_manager : MonoBehaviour
   {
     get
     {
-      return getSkinDuration - (System.DateTime.Now - lastSkinTime);
+      return timeSkinDuration - (System.DateTime.Now - lastSkinTime);
     }
   }
 }

@@ -38,6 +38,6 @@ public class TablesTest : Scene
   public void StageTableHoldsEveryStageByCode()
   {
     Assert.Equal(40, stage_manager.ar_stage.Count);
-    Assert.Equal("40", stage_manager.dic_skin["40"]["code"]);
+    Assert.Equal("40", stage_manager.dic_stage["40"]["code"]);
   }
 }
