@@ -34,7 +34,7 @@ public class Panel : MonoBehaviour
             RectTransform rt = GetComponent<RectTransform>();
             // Zero offsets make the rect match its anchors, e.g. filling the parent when
             // stretched.
-            rt.offsetMin = rt.offsetMax = new Vector2(0, 0);
+            rt.offsetMin = rt.offsetMax = Vector2.zero;
         }
 
         // With hideAfterAwake, startShow is applied in Start instead, so the panel stays active

@@ -548,7 +548,7 @@ public class hero : MonoBehaviour
 		rigid.useGravity = false;
 		rigid.velocity = new Vector3(0, 0, maxSpeed);
 		rigid.angularVelocity = Vector3.zero;
-		transform.eulerAngles = new Vector3(0, 0, 0);
+		transform.eulerAngles = Vector3.zero;
 	}
 
 	[HideInInspector] public Transform saveTrans;

@@ -102,7 +102,7 @@ public class skinList : MonoBehaviour
           }break;
           case en_type.time:
           {
-            if(n==skin_manager.instance.timeSkinNum && skin_manager.instance.leftTime<=new System.TimeSpan(0))
+            if(n==skin_manager.instance.timeSkinNum && skin_manager.instance.leftTime<=System.TimeSpan.Zero)
             {
               PlayerPrefs.SetInt("skin_"+code, 1);
               check();

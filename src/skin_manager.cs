@@ -99,7 +99,7 @@ public class skin_manager : MonoBehaviour
         continue;
       }
     }
-    if (timeSkinNum >= 0 && leftTime <= new System.TimeSpan(0) && PlayerPrefs.GetInt("skin_" + ar_skin[timeSkinNum]["code"].ToString(), 0) <= 1)
+    if (timeSkinNum >= 0 && leftTime <= System.TimeSpan.Zero && PlayerPrefs.GetInt("skin_" + ar_skin[timeSkinNum]["code"].ToString(), 0) <= 1)
     {
       bl = true;
     }
